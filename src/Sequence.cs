@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Runs active children in order; the first active child whose CanExecute fails ends the whole
+/// sequence.
+/// </summary>
+public class Sequence<T> : Composites<T> where T : BehaviorTree<T>
+{
+	/// < 执行节点专属方法	
+	protected override IEnumerator OnNodeExecute (T param)
+	{
+		for(int i=0;i< this.children.Count ; ++i)
+		{
+			// 这些检测主要用于退出游戏时能快速停止行为树
+			if(param.curNode == null) {
+				yield break;
+			}
+			if(children [i].gameObject.activeInHierarchy && !children [i].CanExecute(param)) {
+				yield break;
+			}
+			// Inactive children are skipped and do not break the sequence.
+			if(!children[i].gameObject.activeInHierarchy) {
+				continue;
+			}
+
+			if( isDebug ) {
+				Debug.Log ("  >/ Sequence > OnTreeExecute  = " + children [i].name);
+			}
+
+			yield return param.StartCoroutine (children[i].ExecuteRoutine(param));
+		}
+		yield return null;
+	}
+	/// </执行节点专属方法	
+}
