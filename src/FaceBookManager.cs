@@ -11,6 +11,7 @@ public class FaceBookManager : MonoBehaviour {
 		if(instance == null){
 			instance = this;
 			DontDestroyOnLoad(this);
+			FB.Init(OnHideUnity);
 		}
 
 		else
@@ -19,10 +20,12 @@ public class FaceBookManager : MonoBehaviour {
 
 	public static void ShareLink_Stars(string stars){
 		string myContentLink = "Look, I've got "+ stars + " stars!";
+		FB.ShareLink(myContentLink);
 	}
 
 	public static void ShareLink_Score(string score){
 		string myContentLink = "Beat my score : "+ score;
+		FB.ShareLink(myContentLink);
 	}
 
 	void OnHideUnity (bool isGameShown)

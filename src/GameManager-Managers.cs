@@ -180,7 +180,10 @@ public class GyroMover : MonoBehaviour
 
 	void Update ()
 	{
-		Update_Track ();
+		if (state == GyroState.Back)
+			Update_Back ();
+		else
+			Update_Track ();
 	}
 	
 	private void Update_Track ()
@@ -222,9 +225,6 @@ public class GyroMover : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Never called by Update, so the Back state set by HeadBack does not move the view back.
-	/// </summary>
 	private void Update_Back ()
 	{
 		float delta = backSpeed * Time.deltaTime;

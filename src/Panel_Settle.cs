@@ -70,7 +70,7 @@ public class Panel_Settle : Panel
 
     void OnClick_Share()
     {
-        FaceBookManager.ShareLink_Score(GameData.totalStars.ToString());
+        FaceBookManager.ShareLink_Stars(GameData.totalStars.ToString());
         // Sharing stops the timer so the player is not moved on while sharing.
         isCountingDown = false;
     }

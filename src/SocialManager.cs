@@ -28,6 +28,7 @@ public class SocialManager : MonoBehaviour {
 	void ProcessAuthentication (bool success) {
 		if (success) {
 			Debug.Log ("Authenticated, checking achievements");
+			Social.LoadAchievements (ProcessLoadedAchievements);
 		}
 		else
 			Debug.Log ("Failed to authenticate");
