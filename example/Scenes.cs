@@ -303,17 +303,17 @@ public static class Scenes
 	/// <summary>The round tree of scenes.md: composites find their children among their child objects.</summary>
 	static Transform RoundTree(Transform parent)
 	{
-		Transform round = Go("Round", parent, typeof(Parallel_Round)).transform;
-		Transform pick = Go("Pick", round, typeof(Selector_Round)).transform;
-		Transform goal = Go("Goal", pick, typeof(Sequence_Round), typeof(Condition_Co_is_Goal)).transform;
+		Transform round = Go("RoundTree", parent, typeof(Parallel_Round)).transform;
+		Transform pick = Go("PickCard", round, typeof(Selector_Round)).transform;
+		Transform goal = Go("GoalPick", pick, typeof(Sequence_Round), typeof(Condition_Co_is_Goal)).transform;
 		Go("AchievedGoal", goal, typeof(Node_Add_AchievedGoal));
 		Go("AddColor", goal, typeof(Node_AddColor));
-		var wrong = Go("Wrong", pick, typeof(Sequence_Round), typeof(Condition_Co_is_Type));
+		var wrong = Go("WrongPick", pick, typeof(Sequence_Round), typeof(Condition_Co_is_Type));
 		wrong.GetComponent<Condition_Co_is_Type>().cardType = CardType.Wrong;
 		Go("MissingGoal", wrong.transform, typeof(Node_Add_MissingGoal));
-		Transform next = Go("Next", round, typeof(Selector_Round)).transform;
-		Go("Win", next, typeof(Node_Win));
-		Transform carry = Go("Continue", next, typeof(Sequence_Round), typeof(Condition_AchieveNone)).transform;
+		Transform next = Go("AfterPick", round, typeof(Selector_Round)).transform;
+		Go("WinLevel", next, typeof(Node_Win));
+		Transform carry = Go("NoneAchieved", next, typeof(Sequence_Round), typeof(Condition_AchieveNone)).transform;
 		Go("ContinueSelect", carry, typeof(Node_Continue_Sellect));
 		Go("ResetCards", next, typeof(Node_reset_cards));
 		return round;
