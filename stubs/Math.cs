@@ -223,6 +223,7 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		List<Keyframe> keys = new List<Keyframe>();
+		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { foreach (Keyframe k in keys) AddKey(k.time, k.value); }
 		public int length { get { return keys.Count; } }
 

@@ -88,6 +88,17 @@ public abstract class Play : IDisposable
 		return Engine.SceneRoots().SelectMany(All).First(g => g.name == name);
 	}
 
+	/// <summary>Loads a scene made of these objects alone, and runs its first frame.</summary>
+	protected static void Scene(Action build)
+	{
+		Engine.Reset();
+		Engine.scenes["Parts"] = build;
+		Engine.Load("Parts");
+		Engine.Frame();
+	}
+
+	protected static T Make<T>(string name) where T : Component { return new GameObject(name, typeof(T)).GetComponent<T>(); }
+
 	public void Dispose()
 	{
 		Application.logMessageReceived -= Keep;
