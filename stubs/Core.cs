@@ -63,7 +63,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Application.Log(message + "", LogType.Log); }
-		public static void LogWarning(object message) { Application.Log(message + "", LogType.Warning); }
 		public static void LogError(object message) { Application.Log(message + "", LogType.Error); }
 		public static void LogException(Exception e) { Application.Log(e.ToString(), LogType.Exception); }
 	}
@@ -107,9 +106,7 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) { return Data().TryGetValue(key, out int v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Data().ContainsKey(key); }
 		public static void SetInt(string key, int value) { Data()[key] = value; Save(); }
-		public static void DeleteAll() { Data().Clear(); Save(); }
 		public static void Save() { File.WriteAllLines(path, Data().Select(p => p.Key + "=" + p.Value)); }
 	}
 

@@ -326,7 +326,6 @@ namespace UnityEngine
 		{
 			var go = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
 			go.layer = source.layer;
-			go.tag = source.tag;
 			go.SetActive(source.activeSelf);
 			Transform s = source.transform, t = go.transform;
 			t.localPosition = s.localPosition;

@@ -56,7 +56,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
@@ -112,7 +111,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -244,7 +242,6 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		// Space.Self, as Unity's default: the move follows the object's rotation.

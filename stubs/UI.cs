@@ -19,7 +19,6 @@ namespace UnityEngine.Events
 		List<Delegate> calls = new List<Delegate>();
 		protected void Add(Delegate call) { calls.Add(call); }
 		protected void Remove(Delegate call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		protected IEnumerable<T> Calls<T>() where T : Delegate
 		{
 			foreach (T call in calls.ToArray())

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -96,8 +97,7 @@ public class GameJobs : Play
 	{
 		Start();
 		PlayLevel();
-		int deals = 0;
-		LevelData.broad.setup_shufflable_cardIdentitys_Event.AddListener(ids => deals++);
+		List<int> deals = Reshuffles();
 		Card wrong = Face(CardType.Wrong);
 		float life = Life.dic[0].life;
 		Tap(wrong);
@@ -106,7 +106,7 @@ public class GameJobs : Play
 		Assert.InRange(life - Life.dic[0].life, 3f, 3.05f);
 		Assert.True(board.obj_speedUp.activeSelf);
 		Do("wait 1.5");
-		Assert.Equal(1, deals);
+		Assert.Single(deals);
 		Assert.Equal(CardIdentity.State.Miss, wrong.identity.state);
 		Assert.Equal(3, BroadManager.availableCards.Count(c => c.identity.state == CardIdentity.State.Prepare));
 		Assert.Single(BroadManager.availableCards, c => c.identity.cardType == CardType.Goal);
@@ -117,12 +117,11 @@ public class GameJobs : Play
 	{
 		Start(("highestLevel", 1));
 		PlayLevel();
-		int deals = 0;
-		LevelData.broad.setup_shufflable_cardIdentitys_Event.AddListener(ids => deals++);
+		List<int> deals = Reshuffles();
 		int score = LevelData.score;
 		Tap(Face(CardType.Spin));
 		Do("wait 1.5");
-		Assert.Equal(1, deals);
+		Assert.Single(deals);
 		Assert.Equal(score, LevelData.score);
 		Assert.All(BroadManager.availableCards, c => Assert.Equal(CardIdentity.State.Prepare, c.identity.state));
 		Assert.Single(BroadManager.availableCards, c => c.identity.cardType == CardType.Spin);

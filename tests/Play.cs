@@ -54,6 +54,14 @@ public abstract class Play : IDisposable
 		Assert.True(RoundManager.enableClick);
 	}
 
+	/// <summary>Counts, from now on, the deals of the cards still face down.</summary>
+	protected static List<int> Reshuffles()
+	{
+		var deals = new List<int>();
+		LevelData.broad.setup_shufflable_cardIdentitys_Event.AddListener(ids => deals.Add(ids.Count));
+		return deals;
+	}
+
 	protected static Card Face(CardType type)
 	{
 		return BroadManager.availableCards.First(c => c.identity.cardType == type && c.identity.state == CardIdentity.State.Prepare);

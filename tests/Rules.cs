@@ -18,14 +18,13 @@ public class Rules : Play
 	{
 		Start();
 		PlayLevel();
-		int deals = 0;
-		LevelData.broad.setup_shufflable_cardIdentitys_Event.AddListener(ids => deals++);
+		List<int> deals = Reshuffles();
 		Do("wait 7.5");
 		Tap(Face(CardType.Wrong));
 		Assert.Equal(Phase.End, phase);
 		Assert.Null(RoundManager.instance.curNode);
 		Do("wait 2");
-		Assert.Equal(0, deals);
+		Assert.Empty(deals);
 		Assert.Equal(Phase.End, phase);
 	}
 
