@@ -142,9 +142,10 @@ public class Player
 		return Frame("");
 	}
 
-	/// <summary>Begins a drag and moves by dx; the finger stays down until the next command.</summary>
+	/// <summary>Begins a drag on the nearest draggable object and moves by dx; the finger stays down until the next command.</summary>
 	string Drag(GameObject go, float dx)
 	{
+		while (go.GetComponent<IDragHandler>() == null && go.transform.parent != null) go = go.transform.parent.gameObject;
 		var data = new PointerEventData { delta = new Vector2(dx, 0) };
 		foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
 		foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(data);

@@ -132,7 +132,7 @@ namespace UnityEngine.UI
 					on = true;
 					toggleGroup.NotifyToggleOn(this);
 				}
-				onValueChanged.Invoke(on);
+				if (on == value) onValueChanged.Invoke(on);
 			}
 		}
 
