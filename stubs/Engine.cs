@@ -140,9 +140,10 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Runs the frames of that many seconds at the frame rate.</summary>
 		public static void Run(float seconds)
 		{
-			int frames = Mathf.RoundToInt(seconds / Time.deltaTime);
+			int frames = Mathf.RoundToInt(seconds * (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60));
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
