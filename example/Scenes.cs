@@ -80,7 +80,7 @@ public static class Scenes
 	}
 
 	/// <summary>GameData, GameRes, SocialManager, FaceBookManager: in both scenes.</summary>
-	static void BuildShared()
+	static SocialManager BuildShared()
 	{
 		Go("GameData", null, typeof(GameData));
 		var res = Go("GameRes", null, typeof(GameRes)).GetComponent<GameRes>();
@@ -95,15 +95,15 @@ public static class Scenes
 			reward.color = colors[i];
 			return reward;
 		}));
-		Go("SocialManager", null, typeof(SocialManager));
 		Go("FaceBookManager", null, typeof(FaceBookManager));
+		return Go("SocialManager", null, typeof(SocialManager)).GetComponent<SocialManager>();
 	}
 
 	// ---- LobbyScene Android ----
 
 	static void BuildLobby()
 	{
-		BuildShared();
+		SocialManager social = BuildShared();
 		var lobby = Go("UILobbyManager", null, typeof(UILobbyManager)).GetComponent<UILobbyManager>();
 		lobby.bgAudio = Audio(lobby.gameObject, "lobbyMusic");
 		var canvas = Go("Lobby Canvas", null, typeof(RectTransform), typeof(Canvas));
@@ -131,7 +131,7 @@ public static class Scenes
 		}
 		panel.btn_play = Btn("Play", p);
 		panel.btn_noads = Btn("NoAds", p);
-		panel.btn_gameCenter = Btn("GameCenter", p);
+		panel.btn_gameCenter = Btn("GameCenter", p, social.OnClick_GamgCenter);
 		panel.btn_shop = Btn("Shop", p, lobby.OnClickBtn_Shop);
 		Btn("Settings", p, setting.Open);
 		panel.toggle_VR = Ui<Toggle>("VR", p);
