@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A grid coordinate: x is the row, y the column. Two coordinates with the same x and y are Equal.
 /// </summary>
