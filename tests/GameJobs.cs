@@ -217,13 +217,6 @@ public class GameJobs : Play
 		Assert.Equal(Scenes.Lobby, Engine.activeScene);
 	}
 
-	int AdsShown() { return log.Count(l => l == "admob: an interstitial ad shows"); }
-
-	void BackToLobby(int times)
-	{
-		for (int i = 0; i < times; i++) Do("click Play", "wait 0.1", "click Pause", "click Quit", "wait 0.1");
-	}
-
 	[Fact]
 	public void G11_BackToTheLobbyWithAnAdAboutHalfTheTime()
 	{

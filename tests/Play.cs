@@ -54,6 +54,14 @@ public abstract class Play : IDisposable
 		Assert.True(RoundManager.enableClick);
 	}
 
+	protected int AdsShown() { return log.Count(l => l == "admob: an interstitial ad shows"); }
+
+	/// <summary>Goes from the lobby into the chosen level and straight back, so many times.</summary>
+	protected void BackToLobby(int times)
+	{
+		for (int i = 0; i < times; i++) Do("click Play", "wait 0.1", "click Pause", "click Quit", "wait 0.1");
+	}
+
 	/// <summary>Counts, from now on, the deals of the cards still face down.</summary>
 	protected static List<int> Reshuffles()
 	{

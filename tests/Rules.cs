@@ -223,10 +223,10 @@ public class Rules : Play
 	public void Interstitial_OnlyPastTheSecondLevelAndWithAds()
 	{
 		Start(("highestLevel", 1));
-		for (int i = 0; i < 6; i++) Do("click Play", "wait 0.1", "click Pause", "click Quit", "wait 0.1");
+		BackToLobby(6);
 		Start(("highestLevel", 2), ("noAds", 1));
-		for (int i = 0; i < 6; i++) Do("click Play", "wait 0.1", "click Pause", "click Quit", "wait 0.1");
-		Assert.DoesNotContain("admob: an interstitial ad shows", log);
+		BackToLobby(6);
+		Assert.Equal(0, AdsShown());
 	}
 
 	[Fact]
