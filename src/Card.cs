@@ -171,6 +171,13 @@ public class Card : MonoBehaviour
 		}
 	}
 
+	void OnDestroy ()
+	{
+		// GameData and the static event outlive the scene, so they must let go of this card.
+		GameData.instance.gamePause_Event.RemoveListener (On_GamePause);
+		CardIdentity.perform_card_state_Event.RemoveListener (On_perform_card_state);
+	}
+
 	public void ClearDisplay ()
 	{
 		iconMiss.SetActive (false);

@@ -58,5 +58,9 @@ public class ChangeColor : MonoBehaviour
         }
     }
 
-
+    void OnDestroy ()
+    {
+        // The static event outlives the scene, so it must let go of this object.
+        CardIdentity.perform_card_state_Event.RemoveListener(On_perform_cardIdentity_state);
+    }
 }

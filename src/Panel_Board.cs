@@ -240,6 +240,12 @@ public class Panel_Board : Panel
         effect_explode.SetActive(false);
     }
 
+    void OnDestroy()
+    {
+        // The static event outlives the scene, so it must let go of this panel.
+        CardIdentity.perform_card_state_Event.RemoveListener(On_perform_card_state);
+    }
+
     static public void GetFlyTarget(ColorTag tag)
     {
     }

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -221,9 +223,25 @@ public class GameJobs : Play
 	public void G11_BackToTheLobbyWithAnAdAboutHalfTheTime()
 	{
 		Start(("highestLevel", 2));
-		BackToLobby(10);
+		Do("click Play", "wait 0.1");
+		WeakReference[] left = Watch();
+		Do("click Pause", "click Quit", "wait 0.1");
+		BackToLobby(9);
 		Assert.Equal(Scenes.Lobby, Engine.activeScene);
 		Assert.InRange(AdsShown(), 2, 8);
+		// The game scene's objects are let go by the events that outlive the scene.
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		GC.Collect();
+		Assert.All(left, w => Assert.False(w.IsAlive));
+	}
+
+	/// <summary>Watches, weakly, game-scene objects that listen to events outliving the scene.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	static WeakReference[] Watch()
+	{
+		Component[] listeners = { Find("Background").GetComponent<ChangeColor>(), Find("Card(Clone)").GetComponent<Card>(), board };
+		return listeners.Select(o => new WeakReference(o)).ToArray();
 	}
 
 	[Fact]
