@@ -71,10 +71,11 @@ public struct FloatRange
 		return this.value >= this.max;
 	}
 
-	public IEnumerator Grow(float increment, float duration)
+	public IEnumerator Grow(float increment, float duration, System.Action<FloatRange> onGrow)
 	{
-		// The target is fixed before the loop; per-frame steps may overshoot, so the value is set
-		// to it afterwards, still clamped.
+		// The iterator grows a copy of this struct, so each step is handed to onGrow for the
+		// caller to store. The target is fixed before the loop; per-frame steps may overshoot, so
+		// the value is set to it afterwards, still clamped.
 		float end_value = this.value + increment;
 		float timer = 0;
 		float deltaValue = 0;
@@ -83,11 +84,13 @@ public struct FloatRange
 			timer += Time.deltaTime;
 			deltaValue = Time.deltaTime * increment / duration;
 			this.value = this.value + deltaValue;
+			onGrow(this);
 			yield return null;
 		}
 
 		// 后处理
 		this.value = end_value;
+		onGrow(this);
 		Debug.Log(" end_value  = " + this.value);
 	}
 	public static FloatRange operator +(FloatRange input, float v)
