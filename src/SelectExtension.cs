@@ -248,8 +248,9 @@ public static class SelectExtension {
 			}
 		}
 		// The first element has no left neighbour so it always survives the loop; this drops it.
-		// An empty source throws here.
-		temp_list.RemoveAt (0);
+		// An empty source has none to drop.
+		if (temp_list.Count > 0)
+			temp_list.RemoveAt (0);
 		return temp_list;
 	}
 
@@ -264,6 +265,8 @@ public static class SelectExtension {
 			temp_list.Add (source [i]);
 		}
 		temp_list.Sort ();
+		if (temp_list.Count == 0)
+			return return_list;
 
 		List<T> child_list = new List<T>();
 		return_list.Add (child_list);
