@@ -9,8 +9,8 @@ using System.Collections.Generic;
 /// </summary>
 public abstract class FSMState<D,T> where D:MonoBehaviour where T : IConvertible
 {
-	protected readonly D deck;
-	private StateBehaviour<D, T> deckStateBehaviour;
+	protected readonly D owner;
+	private StateBehaviour<D, T> ownerStateBehaviour;
 
 	protected Dictionary<T, FSMState<D,T>> map = new Dictionary<T, FSMState<D,T>>();
 	private IEnumerator coLoop;
@@ -19,8 +19,8 @@ public abstract class FSMState<D,T> where D:MonoBehaviour where T : IConvertible
 
 	public FSMState(D instance)
 	{
-		this.deck = instance;
-		this.deckStateBehaviour = deck.GetComponent<StateBehaviour<D, T>>();
+		this.owner = instance;
+		this.ownerStateBehaviour = owner.GetComponent<StateBehaviour<D, T>>();
 	}
 
 	//更改状态
@@ -53,21 +53,21 @@ public abstract class FSMState<D,T> where D:MonoBehaviour where T : IConvertible
 	}
 
 	public void PerformTransition(T trans) {
-		deckStateBehaviour.PerformTransition (trans);
+		ownerStateBehaviour.PerformTransition (trans);
 	}
 
 	public void OnEnter()
 	{
 		// Raises the phase event before this state's coroutine starts; curPhase was already set by
 		// SetState.
-		deckStateBehaviour.InvokeEvnet (deckStateBehaviour.curPhase);
+		ownerStateBehaviour.InvokeEvnet (ownerStateBehaviour.curPhase);
 		coLoop = State_Routine ();
-		deck.StartCoroutine (coLoop);
+		owner.StartCoroutine (coLoop);
 	}
 
 	private IEnumerator State_Routine() {
 		// State_Update only begins once State_Load finishes, then runs every frame until exit.
-		yield return deck.StartCoroutine (State_Load ());
+		yield return owner.StartCoroutine (State_Load ());
 
 		while (true)
 		{
@@ -81,7 +81,7 @@ public abstract class FSMState<D,T> where D:MonoBehaviour where T : IConvertible
 	public void OnExit()
 	{
 		// Stops every coroutine on the owner, not just this state's loop.
-		deck.StopAllCoroutines (); // 本State停止运行
+		owner.StopAllCoroutines (); // 本State停止运行
 		State_Exit();
 	}
 

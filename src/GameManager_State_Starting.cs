@@ -8,8 +8,8 @@ public partial class GameManager : StateBehaviour<GameManager,GameManager.Transl
 		public State_Starting(GameManager instance) : base(instance) {}
 
 		protected override IEnumerator State_Load (){
-			deck.effectAudio.clip = GameRes.instance.buttonClip;
-			deck.effectAudio.Play();
+			owner.effectAudio.clip = GameRes.instance.buttonClip;
+			owner.effectAudio.Play();
 
 
 			UIManager.instance.panel_prepare.Open();
@@ -17,8 +17,8 @@ public partial class GameManager : StateBehaviour<GameManager,GameManager.Transl
 			yield return Yielders.Get(2.3f);
 
 
-			deck.effectAudio.clip = GameRes.instance.buttonClip;
-			deck.effectAudio.Play();
+			owner.effectAudio.clip = GameRes.instance.buttonClip;
+			owner.effectAudio.Play();
 
 
 			// Must be set before Setup_available_cards reads MapManager.curCoords.

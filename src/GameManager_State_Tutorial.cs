@@ -13,8 +13,8 @@ public partial class GameManager : StateBehaviour<GameManager,GameManager.Transl
 
 			// Music is switched only when GameData.music converts to true.
 			if(MathExtension.ToBool(GameData.music)){
-				deck.bgAudio.clip = GameRes.instance.playing2Clip;
-				deck.bgAudio.Play();
+				owner.bgAudio.clip = GameRes.instance.playing2Clip;
+				owner.bgAudio.Play();
 			}
 
 

@@ -12,8 +12,8 @@ public partial class GameManager : StateBehaviour<GameManager,GameManager.Transl
 
 			RoundManager.instance.Stop_Tree();
 
-			deck.bgAudio.clip = GameRes.instance.playerWinClip;
-			deck.bgAudio.Play();
+			owner.bgAudio.clip = GameRes.instance.playerWinClip;
+			owner.bgAudio.Play();
 
 			LevelData.curLevelStars = LevelData.Get_LevelStar();
 
