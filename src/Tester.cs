@@ -13,11 +13,7 @@ public class Tester : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		int VountInComponentsB = 123;
-
-		Debug.Log (VountInComponentsB );
-
-		int VountInComponentsH = 23;
+		Debug.Log (123);
 	}
 
 	// Update is called once per frame

@@ -10,7 +10,6 @@ public class Tester_gyro : MonoBehaviour {
 
 
 		// Degrees per second times frame time, so the turn rate does not depend on frame rate.
-		float ss = speed * Time.deltaTime;
-		transform.rotation = Quaternion.RotateTowards(transform.rotation,Quaternion.identity,ss);
+		transform.rotation = Quaternion.RotateTowards(transform.rotation,Quaternion.identity,speed * Time.deltaTime);
 	}
 }
