@@ -36,7 +36,7 @@ public struct IntRange
 	}
 
 	public float percent{
-		get{ return (float)_value / (float)_max; }
+		get{ return (float)_value / _max; }
 	}
 
 	public int randomValue{

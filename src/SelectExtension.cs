@@ -21,7 +21,7 @@ public static class SelectExtension {
 
 			// When num equals i the probability reaches 1, so exactly num items are always picked
 			// when enough exist.
-			float probability = (float)num / (float)i;
+			float probability = (float)num / i;
 			if (Random.value <= probability)
 			{
 				selects.Add(source[i - 1]);
@@ -44,7 +44,7 @@ public static class SelectExtension {
 			{
 				break;
 			}
-			float probability = (float)num / (float)i;
+			float probability = (float)num / i;
 
 			if (Random.value <= probability)
 			{
@@ -65,7 +65,7 @@ public static class SelectExtension {
 				break;
 			}
 
-			float probability = (float)num / (float)i;
+			float probability = (float)num / i;
 			if (Random.value <= probability)
 			{
 				selects.Add(source[i - 1]);
@@ -87,7 +87,7 @@ public static class SelectExtension {
 		for (int i = source.Count; i > 0; i--)
 		{
 			if (num > 0) {
-				float probability = (float)num / (float)i;
+				float probability = (float)num / i;
 				if (Random.value <= probability)
 				{
 					selects.Add(source[i - 1]);
