@@ -37,8 +37,7 @@ public struct FloatRange
 	{
 		get{ 
 			// Whole seconds within the current minute, e.g. 125.7 gives 5.
-			int ss = Mathf.FloorToInt (value % 60);
-			return ss; 
+			return Mathf.FloorToInt (value % 60);
 		}
 	}
 
@@ -46,8 +45,7 @@ public struct FloatRange
 	{
 		get{ 
 			// The fraction of a second in sixtieths, e.g. 125.5 gives 30.
-			int ms = Mathf.FloorToInt (value * 60 % 60);
-			return ms; 
+			return Mathf.FloorToInt (value * 60 % 60);
 		}
 	}
 

@@ -51,9 +51,8 @@ public class BroadManager : MonoBehaviour
 			if (i < coords.Count)
 			{
 				cardPool [i].transform.position = MapManager.GetPosition (coords [i]);
-				int mapSize = MapManager.size;
 				// Larger levels shrink cards by 5% per size step; size 8 gives scale 0.6.
-				cardPool [i].transform.localScale = Vector3.one * (1 - mapSize * 0.05f);
+				cardPool [i].transform.localScale = Vector3.one * (1 - MapManager.size * 0.05f);
 				cardPool [i].coord = coords [i];
 				availableCards.Add (cardPool [i]);
 			} else
@@ -219,8 +218,7 @@ public class GyroMover : MonoBehaviour
 		// view in place.
 		if (tilt_x != 0 || tilt_y != 0)
 		{
-			Quaternion result = Quaternion.Euler (x, y, 0);
-			transform.rotation = result;
+			transform.rotation = Quaternion.Euler (x, y, 0);
                 
 		}
 	}

@@ -90,8 +90,7 @@ public partial class GameManager : StateBehaviour<GameManager,GameManager.Transl
 		// the time.
 		if(LevelData.curLevel > 1 && !GameData.noAds){
 
-			float r = Random.value;
-			if(r < 0.5f){
+			if(Random.value < 0.5f){
 				AdsManager.ShowInterstitial();
 			}
 

@@ -19,8 +19,7 @@ public class InstancesDic<T> where T :new()
 		// A duplicate key keeps the existing instance; nothing is replaced.
 		if (!dic.ContainsKey (key)) 
 		{
-			T temp = new T ();
-			dic.Add (key,temp);
+			dic.Add (key,new T ());
 		}
 	}
 

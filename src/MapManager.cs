@@ -95,8 +95,7 @@ public class MapManager : MonoBehaviour
 
 	public static Vector3 GetPosition (Int2 coord)
 	{
-		MapTrigger trigger = instance.map [coord];
-		return trigger.thisTran.position;
+		return instance.map [coord].thisTran.position;
 	}
 
 	public static int size { 
@@ -191,8 +190,7 @@ public class MapManager : MonoBehaviour
 			return GetCoords_Six ();
 		} else if (_size < sizes.GetLength (0))
 		{
-			int curIndex = _size;
-			return GetCoords_Other (sizes [curIndex, 0], sizes [curIndex, 1]);
+			return GetCoords_Other (sizes [_size, 0], sizes [_size, 1]);
 		}
 		return null;
 	}

@@ -24,10 +24,8 @@ public class Panel_TopSlider : Panel
     {
         
         // cL goes to +value and cR to -value, in world space.
-        Vector3 pos_L = new Vector3(slider.value, cL.position.y, cL.position.z);
-        cL.position = pos_L;
+        cL.position = new Vector3(slider.value, cL.position.y, cL.position.z);
 
-        Vector3 pos_R = new Vector3(-slider.value, cR.position.y, cR.position.z);
-        cR.position = pos_R;
+        cR.position = new Vector3(-slider.value, cR.position.y, cR.position.z);
     }
 }

@@ -112,8 +112,8 @@ public static class SelectExtension {
 	/// Throws on an empty list because Random.Range(0, 0) returns 0.
 	/// </summary>
 	public static T GetRandomItem<T>(this List<T> source) {
-		int range = Random.Range (0, source.Count);
-		return source[range];
+		int index = Random.Range (0, source.Count);
+		return source[index];
 	}
 
 	/// <summary>
@@ -128,8 +128,8 @@ public static class SelectExtension {
 	}
 
 	public static T GetRandomItem<T>(this T[] source) {
-		int range = Random.Range (0, source.Length);
-		return source[range];
+		int index = Random.Range (0, source.Length);
+		return source[index];
 	}
 
 	public static T GetRandomItem<T>(this T[] source, int range) {

@@ -44,8 +44,7 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 		while(duration > 0){
 			// MoveTowards caps each step at speed * deltaTime, so the cube never overshoots
 			// wayPoints[1].
-			Vector3 pos = Vector3.MoveTowards(cube.position,wayPoints[1].position,Time.deltaTime * speed);
-			cube.position = pos;
+			cube.position = Vector3.MoveTowards(cube.position,wayPoints[1].position,Time.deltaTime * speed);
 			duration -= Time.deltaTime;
 			yield return null;
 		}
@@ -65,8 +64,7 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 
 		// One second at speed 3 moves at most 3 units; wayPoints needs at least three entries.
 		while(duration > 0){
-			Vector3 pos = Vector3.MoveTowards(cube.position,wayPoints[2].position,Time.deltaTime * speed);
-			cube.position = pos;
+			cube.position = Vector3.MoveTowards(cube.position,wayPoints[2].position,Time.deltaTime * speed);
 			duration -= Time.deltaTime;
 			yield return null;
 		}
