@@ -47,7 +47,7 @@ public class GameRes : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(this);
-            LoadCardSprites(12);
+            LoadCardSprites(GameData.levelCount);
         }
         else
         {

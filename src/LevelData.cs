@@ -303,26 +303,26 @@ public class LevelData : MonoBehaviour
         {
             // Level index n draws from the first (n+1)*3 goal configs, which are ordered three per
             // hero, so each new level adds one hero's three configs.
-            int upCount = Mathf.Clamp(LevelData.curLevel, 0, 12) + 1;
+            int upCount = Mathf.Clamp(LevelData.curLevel, 0, GameData.levelCount) + 1;
             return allGoalCfgs.GetRandomItem(upCount * 3);
         }
 
         public List<ResCfg> Draw_GoalResCfgs(int num)
         {
-            int upCount = Mathf.Clamp(LevelData.curLevel, 0, 12) + 1;
+            int upCount = Mathf.Clamp(LevelData.curLevel, 0, GameData.levelCount) + 1;
             return allGoalCfgs.GetRandomList(num, upCount * 3);
         }
 
         public ResCfg Draw_WrongResCfg()
         {
-            int upCount = Mathf.Clamp(LevelData.curLevel, 0, 12) + 1;
+            int upCount = Mathf.Clamp(LevelData.curLevel, 0, GameData.levelCount) + 1;
             // Wrong configs come 12 per hero, so the window likewise grows by one hero per level.
             return allWrongCfgs.GetRandomItem(upCount * 12);
         }
 
         public List<ResCfg> Draw_WrongResCfgs(int num)
         {
-            int upCount = Mathf.Clamp(LevelData.curLevel, 0, 12) + 1;
+            int upCount = Mathf.Clamp(LevelData.curLevel, 0, GameData.levelCount) + 1;
             return allWrongCfgs.GetRandomList(num, upCount * 12);
         }
     }

@@ -39,7 +39,7 @@ public class Panel_Base : Panel
         for (int i = 0; i < 2; i++)
         {
             GyroCtrl.CreateInstance(i);
-            GyroCtrl.dic[i].Init(this, movingParts[i], 12, prefab_lobbyCard);
+            GyroCtrl.dic[i].Init(this, movingParts[i], GameData.levelCount, prefab_lobbyCard);
         }
 
         if (GameData.highestLevel > 0)
