@@ -47,8 +47,8 @@ public class Card : MonoBehaviour
 			// e.g. reward 500 gives fraction 100, and 340 earned gives multiple 3. A reward below
 			// 5 makes fraction zero and the division throws.
 			int fraction = LevelData.Get_ScoreReward (0) / 5;
-			int miltiple = LevelData.earnedScore / fraction;
-			achieveEffectCtrl = AchieveEffectCtrl.Spawn (transform.position, identity.rewardAsset.color, 1, miltiple);
+			int multiple = LevelData.earnedScore / fraction;
+			achieveEffectCtrl = AchieveEffectCtrl.Spawn (transform.position, identity.rewardAsset.color, 1, multiple);
 			for (int i = 0; i < icon_displays.Length; i++)
 			{
 				icon_displays [i].SetLayer (Layers.middle);

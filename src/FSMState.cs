@@ -60,7 +60,7 @@ public abstract class FSMState<D,T> where D:MonoBehaviour where T : IConvertible
 	{
 		// Raises the phase event before this state's coroutine starts; curPhase was already set by
 		// SetState.
-		ownerStateBehaviour.InvokeEvnet (ownerStateBehaviour.curPhase);
+		ownerStateBehaviour.InvokeEvent (ownerStateBehaviour.curPhase);
 		coLoop = State_Routine ();
 		owner.StartCoroutine (coLoop);
 	}

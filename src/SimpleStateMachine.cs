@@ -19,7 +19,7 @@ public class SimpleStateMachine : MonoBehaviour {
 	protected Queue<StateEventHandler> job_Queue =new Queue<StateEventHandler>();
 
 	// 执行某状态
-	protected void Perfrom(StateEventHandler del) {
+	protected void Perform(StateEventHandler del) {
 
 		// First call runs immediately with no transition check.
 		if (curFunc == null) {

@@ -58,7 +58,7 @@ public class StateBehaviour<D , T> : MonoBehaviour where D : MonoBehaviour where
 	/// <summary>
 	/// Raises the phase event; Awake subscribes a handler, so it is not null after Awake.
 	/// </summary>
-	public void InvokeEvnet(T trans) {
+	public void InvokeEvent(T trans) {
 		perform_state_Event (trans);
 	}
 

@@ -26,7 +26,7 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 		map.Add(del_StateA,new List<StateEventHandler>{del_StateB,del_Prepare});
 		map.Add(del_StateB,new List<StateEventHandler>{del_Prepare});
 
-		Perfrom(del_Prepare);
+		Perform(del_Prepare);
 	}
 
 	IEnumerator FuncPrepare(){
@@ -48,7 +48,7 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 			duration -= Time.deltaTime;
 			yield return null;
 		}
-		Perfrom(del_StateB);
+		Perform(del_StateB);
 	}
 
 	IEnumerator FuncB(){
@@ -71,18 +71,18 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 
 		yield return null;
 
-		Perfrom(del_Prepare);
+		Perform(del_Prepare);
 	}
 
 	// Update is called once per frame
 	void Update () {
 
 		if(Input.GetKeyDown(KeyCode.Space)){
-			Perfrom(del_StateA);
+			Perform(del_StateA);
 		}
 
 		if(Input.GetKeyDown(KeyCode.A)){
-			Perfrom(del_StateB);
+			Perform(del_StateB);
 		}
 	}
 
@@ -91,11 +91,11 @@ public class TestSimpleStateMachine : SimpleStateMachine, IPointerDownHandler, I
 	/// </summary>
 	public void OnPointerDown(PointerEventData eventData)
 	{
-		Perfrom(del_StateA);
+		Perform(del_StateA);
 	}
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
-		Perfrom(del_StateB);
+		Perform(del_StateB);
 	}
 }

@@ -261,7 +261,7 @@ public class Rules : Play
 			map.Add(c, new List<StateEventHandler> { a });
 		}
 
-		public void Go(StateEventHandler state) { Perfrom(state); }
+		public void Go(StateEventHandler state) { Perform(state); }
 		IEnumerator A() { ran.Add("A"); yield return null; }
 		IEnumerator B() { ran.Add("B"); yield return new WaitForSeconds(1); }
 		IEnumerator C() { ran.Add("C"); yield return null; }
